@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SpawnRedFade : MonoBehaviour {
+
+    public GameObject RedFade;
+	// Use this for initialization
+	void Awake ()
+    {
+        GetComponent<NodeInputProcessor2D>().OnMoveDenied += handleOnMoveDenied;
+	}
+	
+    void handleOnMoveDenied (Vector3 pos)
+    {
+        // Spawns the red fade where a move was denied.
+        GameObject go = Instantiate(RedFade, pos, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+    }
+}
