@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Controls background music through the game object named BackgroundMusic.
+/// Controls background music through the game object named BackgroundMusic, and the sound effects
+/// through SoundEffectManager.
 /// </summary>
 public class SoundSettings : MonoBehaviour 
 {
@@ -17,7 +18,7 @@ public class SoundSettings : MonoBehaviour
 
     public void MuteSoundEffects()
     {
-        
+        SoundEffectManager.mute = !SoundEffectManager.mute;
     }
 
     public void MuteMusic(bool mute)
@@ -28,11 +29,11 @@ public class SoundSettings : MonoBehaviour
 
     public void SetSoundEffectsVolume (float volume)
     {
-        
+        SoundEffectManager.volume = volume;
     }
 
     public void SetMusicVolume(float volume)
     {
-        
+        _backgroundMusicAudioSource.volume = volume;
     }
 }
