@@ -74,7 +74,7 @@ public static class Program
 		return show.Append("      -3-2-1 0 1 2 3\n").ToString();
 	}
 
-	static char Cell(Vector3 position)
+	public static char Cell(Vector3 position)
 	{
 		Transform piece = NodeManager.instance.getNodeFromPosition(position).GetComponent<PieceChecker>().piece;
 		if (piece != null) return piece.tag[0];

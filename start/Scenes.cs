@@ -87,7 +87,7 @@ public static class Scenes
 		SceneButton("PlayButton", 0, 2, "Play", "Game");
 		SceneButton("HelpButton", 0, 0, "How to play", "Tutorial");
 		GameObject.Find("HelpButton").AddComponent<HelpButton>();
-		Reposition corner = LeaderboardButton(0, 0).gameObject.AddComponent<Reposition>();
+		Reposition corner = LeaderboardButton(2.5f, -6).gameObject.AddComponent<Reposition>();
 		corner.verticalReposition = "bottom";
 		corner.horizontalReposition = "right";
 		corner.verticalMargin = 1;

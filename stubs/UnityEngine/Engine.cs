@@ -40,7 +40,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		/// <summary>One frame: clicks, FixedUpdate, Start, Update, coroutines, invokes, then
+		/// <summary>One frame: clicks, Start, FixedUpdate, Update, coroutines, invokes, then
 		/// destruction and a scene load at its end.</summary>
 		public static void Frame(Vector2? click = null, string typed = "")
 		{
@@ -59,8 +59,8 @@ namespace UnityEngine
 				if (hit != null) send(hit.gameObject, "OnMouseUp");
 			}
 			List<Behaviour> behaviours = active<Behaviour>();
-			foreach (Behaviour b in behaviours) if (live(b)) call(b, "FixedUpdate");
 			foreach (Behaviour b in behaviours) if (live(b) && !b.started) { b.started = true; call(b, "Start"); }
+			foreach (Behaviour b in behaviours) if (live(b)) call(b, "FixedUpdate");
 			foreach (Behaviour b in behaviours) if (live(b)) call(b, "Update");
 			foreach (var routine in coroutines.ToArray())
 				if (routine.Key == null || !routine.Key.gameObject.activeInHierarchy || !routine.Value.MoveNext())
@@ -100,6 +100,8 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) destroy(go);
 			coroutines.Clear();
 			invokes.Clear();
+			destroyQueue.Clear();
+			levelToLoad = null;
 		}
 
 		internal static void add(GameObject go)
