@@ -55,6 +55,8 @@ public class BoardTests : GameTest
 		Assert.Equal('B', At(0, 0));
 		Assert.Equal(0, ScoreManager.instance.score);
 		Assert.Equal('p', At(3, 2));
+		Run("wait 2");
+		Assert.Equal('.', At(-3, -4));
 	}
 
 	[Fact]
