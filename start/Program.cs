@@ -9,6 +9,7 @@ using UnityEngine;
 public static class Program
 {
 	const string help = "commands: click X Y | type TEXT (\\b is backspace) | wait SECONDS | show | pause | quit"
+		+ " | device NAME (another phone's saved data, on the same cloud)"
 		+ " | music on|off | musicvolume V | effects (mute on/off) | effectsvolume V";
 
 	/// <summary>The game time that runs after each click or typed text, as a user takes before the next.</summary>
@@ -39,6 +40,7 @@ public static class Program
 			case "wait": Engine.Run(Number(rest)); break;
 			case "show": System.Console.Write(Show()); break;
 			case "pause": Engine.Pause(); break;
+			case "device": System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", System.IO.Path.Combine(Application.persistentDataPath, rest)); break;
 			case "quit": Engine.Quit(); return false;
 			case "music": case "musicvolume": case "effects": case "effectsvolume":
 				if (sound.Length == 0) System.Console.WriteLine("no sound settings in this scene");
