@@ -69,7 +69,7 @@ namespace UnityEngine
 				if (invocation.time <= Time.time + 1e-4f)
 				{
 					invokes.Remove(invocation);
-					if (invocation.target != null) call(invocation.target, invocation.method);
+					if (invocation.target != null && invocation.target.gameObject.activeInHierarchy) call(invocation.target, invocation.method);
 				}
 			Input.mouseUp = false;
 			Input.inputString = "";
