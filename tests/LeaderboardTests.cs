@@ -44,10 +44,10 @@ public class LeaderboardTests : GameTest
 		Assert.False(Clickable("ConfirmButton"));
 		Assert.False(Clickable("MenuButton"));
 
-		Run("type " + taken, "click -2 0");
-		Assert.Equal("Username already taken!", Text("Message"));
-		Run("type " + new string('_', taken.Length).Replace("_", "\\b") + "a b", "click -2 0");
+		Run("type a b", "click -2 0");
 		Assert.Equal("Please choose another name", Text("Message"));
+		Run("type \\b\\b\\b" + taken, "click -2 0");
+		Assert.Equal("Username already taken!", Text("Message"));
 
 		Run("click 2 0");
 		Assert.Null(GameObject.Find("InputOverlay"));
