@@ -59,10 +59,12 @@ namespace UnityEngine
 				if (hit != null) send(hit.gameObject, "OnMouseUp");
 			}
 			List<Behaviour> behaviours = active<Behaviour>();
+			// Coroutines started in this frame resume from the next one.
+			var routines = coroutines.ToArray();
 			foreach (Behaviour b in behaviours) if (live(b) && !b.started) { b.started = true; call(b, "Start"); }
 			foreach (Behaviour b in behaviours) if (live(b)) call(b, "FixedUpdate");
 			foreach (Behaviour b in behaviours) if (live(b)) call(b, "Update");
-			foreach (var routine in coroutines.ToArray())
+			foreach (var routine in routines)
 				if (routine.Key == null || !routine.Key.gameObject.activeInHierarchy || !routine.Value.MoveNext())
 					coroutines.Remove(routine);
 			foreach (Invocation invocation in invokes.ToArray())
