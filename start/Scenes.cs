@@ -41,9 +41,11 @@ public static class Scenes
 		return go;
 	}
 
-	static void SceneButton(string name, float x, float y, string label, string scene)
+	static GameObject SceneButton(string name, float x, float y, string label, string scene)
 	{
-		Button(name, x, y, label).AddComponent<LoadSceneColliderClick>().scene = new UnityScene { sceneName = scene };
+		GameObject button = Button(name, x, y, label);
+		button.AddComponent<LoadSceneColliderClick>().scene = new UnityScene { sceneName = scene };
+		return button;
 	}
 
 	static void Camera()
@@ -85,8 +87,7 @@ public static class Scenes
 		title.verticalReposition = "top";
 		title.verticalMargin = 1.5f;
 		SceneButton("PlayButton", 0, 2, "Play", "Game");
-		SceneButton("HelpButton", 0, 0, "How to play", "Tutorial");
-		GameObject.Find("HelpButton").AddComponent<HelpButton>();
+		SceneButton("HelpButton", 0, 0, "How to play", "Tutorial").AddComponent<HelpButton>();
 		Reposition corner = LeaderboardButton(2.5f, -6).gameObject.AddComponent<Reposition>();
 		corner.verticalReposition = "bottom";
 		corner.horizontalReposition = "right";

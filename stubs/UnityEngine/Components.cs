@@ -29,10 +29,18 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public static Camera main { get { GameObject go = GameObject.FindWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); } }
 
+		float halfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
+
 		public Vector3 ScreenToWorldPoint(Vector3 screen)
 		{
-			return transform.position + new Vector3((screen.x * 2 / Screen.width - 1) * orthographicSize * Screen.width / Screen.height,
+			return transform.position + new Vector3((screen.x * 2 / Screen.width - 1) * halfWidth,
 				(screen.y * 2 / Screen.height - 1) * orthographicSize, -transform.position.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 world)
+		{
+			Vector3 offset = world - transform.position;
+			return new Vector3((offset.x / halfWidth + 1) * Screen.width / 2, (offset.y / orthographicSize + 1) * Screen.height / 2);
 		}
 	}
 

@@ -49,10 +49,7 @@ namespace UnityEngine
 			Input.mouseUp = click != null;
 			if (click != null)
 			{
-				Camera camera = Camera.main;
-				Vector3 offset = (Vector3)click.Value - camera.transform.position;
-				Input.mousePosition = new Vector3((offset.x / (camera.orthographicSize * Screen.width / Screen.height) + 1) * Screen.width / 2,
-					(offset.y / camera.orthographicSize + 1) * Screen.height / 2);
+				Input.mousePosition = Camera.main.WorldToScreenPoint(click.Value);
 				Collider2D hit = null;
 				foreach (Collider2D collider in Physics2D.OverlapPointAll(click.Value))
 					if (hit == null || collider.transform.position.z <= hit.transform.position.z) hit = collider;
