@@ -14,9 +14,10 @@ public class NodeInputProcessor2D : MonoBehaviour {
 	private bool _isPieceMoving;
 
 	void Awake() {
-		GetComponent<PieceListener>().OnPieceMoving += handleOnPieceMoving;
+		PieceListener pieceListener = GetComponent<PieceListener>();
+		pieceListener.OnPieceMoving += handleOnPieceMoving;
 		// A table flip destroys a moving piece before its move ends.
-		GetComponent<PieceListener>().OnPieceDestroyed += delegate { _isPieceMoving = false; };
+		pieceListener.OnPieceDestroyed += delegate { _isPieceMoving = false; };
 	}
 
 	void handleOnPieceMoving(bool isMoving) {

@@ -30,9 +30,9 @@ public static class Program
 	/// <summary>Runs one command; false once the game is closed.</summary>
 	public static bool Run(string line)
 	{
-		string[] words = line.Trim().Split(' ');
-		string rest = line.Trim().Substring(words[0].Length).TrimStart();
-		SoundSettings[] sound = Object.FindObjectsOfType<SoundSettings>();
+		line = line.Trim();
+		string[] words = line.Split(' ');
+		string rest = line.Substring(words[0].Length).TrimStart();
 		switch (words[0])
 		{
 			case "click": Engine.Frame(new Vector2(Number(words[1]), Number(words[2]))); Engine.Run(settle); break;
@@ -43,6 +43,7 @@ public static class Program
 			case "device": System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", System.IO.Path.Combine(Application.persistentDataPath, rest)); break;
 			case "quit": Engine.Quit(); return false;
 			case "music": case "musicvolume": case "effects": case "effectsvolume":
+				SoundSettings[] sound = Object.FindObjectsOfType<SoundSettings>();
 				if (sound.Length == 0) System.Console.WriteLine("no sound settings in this scene");
 				else if (words[0] == "music") sound[0].MuteMusic(rest == "off");
 				else if (words[0] == "musicvolume") sound[0].SetMusicVolume(Number(rest));
