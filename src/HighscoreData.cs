@@ -233,16 +233,20 @@ public class Leaderboard : MonoBehaviour {
             Game apiResponese = (Game)response;
             List<Game.Score> data = new List<Game.Score>(apiResponese.GetScoreList());
 
-            // When the response has no scores, the callback is never called.
+            // A response with no scores reports failure.
             if (data.Count > 0)
             {
-                // Lowest score is highest in leaderboard 
-                data.Sort(delegate(Game.Score data1, Game.Score data2) { return data1.GetValue().CompareTo(data2.GetValue()); });
+                // Highest score is highest in leaderboard 
+                data.Sort(delegate(Game.Score data1, Game.Score data2) { return data2.GetValue().CompareTo(data1.GetValue()); });
                 int placement = 0;
                 // If the rank is not a number, placement stays 0.
                 int.TryParse(data[0].GetRank(), out placement);
                 HighScoreUserData userData = new HighScoreUserData(placement, data[0].GetUserName(), (float)data[0].GetValue());
                 originCallBack(true, userData);
+            }
+            else
+            {
+                originCallBack(false, null);
             }
         }
     }

@@ -232,6 +232,7 @@ public class PieceManager : MonoBehaviour {
 				List<Node> replacementNodes = getRandomFreeNodes(1, availableNodes);
 				if (replacementNodes.Count == 1) {
 					_nextPieceLocations[i] = replacementNodes[0];
+					availableNodes.Remove(replacementNodes[0]);
 				} else {
 					_nextPieceLocations[i] = null;
 				}
@@ -270,14 +271,17 @@ public class PieceManager : MonoBehaviour {
 	
 	/** Spawns the prefabs from the prefab list on the nodes from the node list. */
 	private void spawnPrefabs(List<Node> nodes, List<Transform> prefabs, Transform container) {
-		// Convert the node list to a vector list.
+		// Convert the node list to a vector list. A null node drops its prefab too, so the others
+		// keep their colours.
 		List<Transform> locations = new List<Transform>();
+		List<Transform> locationPrefabs = new List<Transform>();
 		foreach (Node node in nodes) {
 			if (node != null) {
 				locations.Add(node.transform);
+				locationPrefabs.Add(prefabs[nodes.IndexOf(node)]);
 			}
 		}
-		spawnPrefabs(locations, prefabs, container);
+		spawnPrefabs(locations, locationPrefabs, container);
 	}
 	
 	private void spawnPrefabs(List<Transform> locations, List<Transform> prefabs, Transform container) {
@@ -317,8 +321,10 @@ public class PieceManager : MonoBehaviour {
 	}
 
 	void OnApplicationPause () {
-		save();
-		PersistentData.saveData("NewSession", false);
+		if (!_isSessionEnded && !IsTutorialLevel) {
+			save();
+			PersistentData.saveData("NewSession", false);
+		}
 	}
 	
 	public void save() {

@@ -182,6 +182,7 @@ public class PiecesOnLineCheck : MonoBehaviour
                     _piecesToDestroy.Add(board[xi+1, yi]);
                     _piecesToDestroy.Add(board[xi, yi-1]);
                     _piecesToDestroy.Add(board[xi+1, yi-1]);
+                    updateScore(4);
                 }
             }
         }

@@ -30,7 +30,6 @@ public class RigidBody2DTargetedMovement : MonoBehaviour {
     }
     
     public bool ReachedDestination(Vector3 targetPosition) {
-		// Distance is compared with proximityDistance squared: 0.01 gives 0.0001.
-		return Vector3.Distance(transform.position, targetPosition) < Mathf.Pow(proximityDistance, 2);
+		return Vector3.Distance(transform.position, targetPosition) < proximityDistance;
     }
 }

@@ -45,7 +45,10 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	void OnApplicationPause () {
-		PersistentData.saveData("SessionScore", score);
+		// The tutorial's score is not saved as the session's.
+		if (!PieceManager.instance.IsTutorialLevel) {
+			PersistentData.saveData("SessionScore", score);
+		}
 	}
 
 	public void handleLevelEnd() {
@@ -71,7 +74,9 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	void OnDisable () {
-		PersistentData.saveData("SessionScore", score);
+		if (!PieceManager.instance.IsTutorialLevel) {
+			PersistentData.saveData("SessionScore", score);
+		}
 	}
 	
 	public void reset () {

@@ -13,7 +13,7 @@ public class SpriteAnimation : MonoBehaviour {
 	
 	private SpriteRenderer _spriteRenderer;
 	private float _frameTime,_time;
-	private int _nextSpriteNumber = 1;
+	private int _nextSpriteNumber = 0;
 	private bool _isPlaying;
 
 	// Use this for initialization

@@ -44,6 +44,19 @@ public class BoardTests : GameTest
 		Assert.Equal(1, ScoreManager.instance.score);
 		Assert.Equal("POY", Pieces(3, 2, 3, 0, 1, 2));
 		Assert.Equal(3, Count(true));
+
+		// A full board but for two indicator nodes: moving the piece on the first indicator's node
+		// onto the second leaves no replacement for it, and the third keeps its yellow, which makes
+		// a run.
+		string pieces = "";
+		for (int x = -3; x <= 3; x++)
+			for (int y = -4; y <= 2; y++)
+				if (x != 3 || (y != 0 && y != 1))
+					pieces += (y == 0 && (x == 1 || x == 2) ? 'Y' : "BGPOY"[((x + 2 * y) % 5 + 10) % 5]) + " " + x + " " + y + ", ";
+		Resume(pieces.TrimEnd(',', ' '), "B 3 2, O 3 1, Y 3 0");
+		Run("wait 0.1", "click 3 2", "click 3 1");
+		Assert.Equal("Game", Engine.sceneName);
+		Assert.Equal(1 + 3, ScoreManager.instance.score);
 	}
 
 	[Fact]
@@ -83,6 +96,7 @@ public class BoardTests : GameTest
 		GameObject.FindWithTag("GameManager").GetComponent<PiecesOnLineCheck>().PieceCheck = PiecesOnLineCheck.CheckType.Square;
 		Run("wait 0.1", "click 2 2", "click -2 -3", "wait 1");
 		Assert.Equal("....", Pieces(-3, -4, -2, -4, -3, -3, -2, -3));
+		Assert.Equal(1 + 6, ScoreManager.instance.score);
 		Assert.Equal(3, GameObject.Find("PieceContainer").transform.childCount);
 	}
 
@@ -100,10 +114,19 @@ public class BoardTests : GameTest
 	[Fact]
 	public void TutorialPlacesItsFixedPiecesAndIndicators()
 	{
+		Resume("B -3 -4", "P 3 2, O 3 0, Y 1 2", 5);
+		Run("wait 0.1");
 		Engine.LoadScene("Tutorial");
 		Run("wait 0.5");
 		Assert.Equal("BGP", "" + At(1, -2) + At(2, 2) + At(-2, 1));
 		Assert.Equal("bgp", "" + At(0, -2) + At(-2, -4) + At(-2, 2));
 		Assert.Equal(6, Count(false) + Count(true));
+
+		// A move and a pause in the tutorial save nothing: the game before it comes back.
+		Run("click 1 -2", "click 1 0", "pause", "quit");
+		Engine.LoadScene("Game");
+		Run("wait 0.1");
+		Assert.Equal('B', At(-3, -4));
+		Assert.Equal(5, ScoreManager.instance.score);
 	}
 }

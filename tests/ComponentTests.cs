@@ -42,7 +42,7 @@ public class ComponentTests : GameTest
 		animation.Sprites = new[] { new Sprite { name = "0" }, new Sprite { name = "1" }, new Sprite { name = "2" } };
 		animation.SampleRate = 10;
 		Run("wait 0.1");
-		foreach (string expected in new[] { "12", "012" })
+		foreach (string expected in new[] { "012", "012" })
 		{
 			animation.PlayAnimation();
 			Sprite last = renderer.sprite;

@@ -31,6 +31,12 @@ public class LeaderboardTests : GameTest
 		Assert.StartsWith("Leaderboard\n1. " + rival + " 950000\n2. " + player + " 900000\n", Text("LeaderboardText"));
 		Assert.EndsWith("\nYour rank: 2", Text("LeaderboardText"));
 		Assert.True(Clickable("MenuButton"));
+
+		// A better high score later gives the rank of the best of the player's scores.
+		PersistentData.saveData("HighScore", 1000000);
+		Engine.LoadScene("End");
+		Run("wait 0.1", "click 0 -5");
+		Assert.EndsWith("\nYour rank: 1", Text("LeaderboardText"));
 	}
 
 	[Fact]

@@ -108,11 +108,13 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 			else callBack.OnSuccess(new Game(ranking(gameName).Take(max).ToList()));
 		}
 
+		/// <summary>Each score of the user, ranked where it stands among the other users' best.</summary>
 		public void GetUserRanking(string gameName, string userName, App42CallBack callBack)
 		{
-			Game.Score score = Store.games.ContainsKey(gameName) ? ranking(gameName).Find(s => s.userName == userName) : null;
-			if (score == null) callBack.OnException(new App42Exception("Scores for the user '" + userName + "' do not exist.", 3013));
-			else callBack.OnSuccess(new Game(new List<Game.Score> { score }));
+			List<Game.Score> scores = Store.games.ContainsKey(gameName) ? Store.games[gameName].FindAll(s => s.userName == userName) : new List<Game.Score>();
+			if (scores.Count == 0) callBack.OnException(new App42Exception("Scores for the user '" + userName + "' do not exist.", 3013));
+			else callBack.OnSuccess(new Game(scores.Select(s => new Game.Score { userName = userName, value = s.value,
+				rank = (ranking(gameName).Count(r => r.userName != userName && r.value > s.value) + 1).ToString() }).ToList()));
 		}
 	}
 }
