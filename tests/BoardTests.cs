@@ -48,12 +48,8 @@ public class BoardTests : GameTest
 		// A full board but for two indicator nodes: moving the piece on the first indicator's node
 		// onto the second leaves no replacement for it, and the third keeps its yellow, which makes
 		// a run.
-		string pieces = "";
-		for (int x = -3; x <= 3; x++)
-			for (int y = -4; y <= 2; y++)
-				if (x != 3 || (y != 0 && y != 1))
-					pieces += (y == 0 && (x == 1 || x == 2) ? 'Y' : "BGPOY"[((x + 2 * y) % 5 + 10) % 5]) + " " + x + " " + y + ", ";
-		Resume(pieces.TrimEnd(',', ' '), "B 3 2, O 3 1, Y 3 0");
+		string pieces = Patterned((x, y) => x != 3 || (y != 0 && y != 1));
+		Resume(pieces.Replace("G 1 0,", "Y 1 0,").Replace("P 2 0,", "Y 2 0,"), "B 3 2, O 3 1, Y 3 0");
 		Run("wait 0.1", "click 3 2", "click 3 1");
 		Assert.Equal("Game", Engine.sceneName);
 		Assert.Equal(1 + 3, ScoreManager.instance.score);

@@ -22,13 +22,8 @@ public class SessionTests : GameTest
 	/// that make no run; moving the piece beside the free corner fills the board.</summary>
 	static void PlayToAFullBoard()
 	{
-		string pieces = "", indicators = "B -3 -4, ";
-		for (int x = -3; x <= 3; x++)
-			for (int y = -4; y <= 2; y++)
-				if (!(x == -3 && y == -4) && !(x == 3 && y >= 1))
-					pieces += "BGPOY"[((x + 2 * y) % 5 + 10) % 5] + " " + x + " " + y + ", ";
-		pieces = pieces.Replace("B -2 -4", "O -2 -4");
-		Resume(pieces.TrimEnd(',', ' '), indicators + "P 3 2, G 3 1");
+		string pieces = Patterned((x, y) => !(x == -3 && y == -4) && !(x == 3 && y >= 1));
+		Resume(pieces.Replace("B -2 -4", "O -2 -4"), "B -3 -4, P 3 2, G 3 1");
 		Run("wait 0.1", "click -2 -4", "click -3 -4");
 	}
 

@@ -71,6 +71,18 @@ public abstract class GameTest : System.IDisposable
 		PersistentData.saveData(tagsKey, tags.ToArray());
 	}
 
+	/// <summary>Pieces, as Resume takes them, on each node that keep is true for, in colours that make
+	/// no run in a row or a column.</summary>
+	protected static string Patterned(System.Func<int, int, bool> keep)
+	{
+		string pieces = "";
+		for (int x = -3; x <= 3; x++)
+			for (int y = -4; y <= 2; y++)
+				if (keep(x, y))
+					pieces += "BGPOY"[((x + 2 * y) % 5 + 10) % 5] + " " + x + " " + y + ", ";
+		return pieces.TrimEnd(',', ' ');
+	}
+
 	/// <summary>The pieces (capitals) or indicators (small letters) on the board.</summary>
 	protected static int Count(bool indicators)
 	{

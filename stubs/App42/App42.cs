@@ -113,8 +113,12 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 		{
 			List<Game.Score> scores = Store.games.ContainsKey(gameName) ? Store.games[gameName].FindAll(s => s.userName == userName) : new List<Game.Score>();
 			if (scores.Count == 0) callBack.OnException(new App42Exception("Scores for the user '" + userName + "' do not exist.", 3013));
-			else callBack.OnSuccess(new Game(scores.Select(s => new Game.Score { userName = userName, value = s.value,
-				rank = (ranking(gameName).Count(r => r.userName != userName && r.value > s.value) + 1).ToString() }).ToList()));
+			else
+			{
+				List<Game.Score> best = ranking(gameName);
+				callBack.OnSuccess(new Game(scores.Select(s => new Game.Score { userName = userName, value = s.value,
+					rank = (best.Count(r => r.userName != userName && r.value > s.value) + 1).ToString() }).ToList()));
+			}
 		}
 	}
 }
