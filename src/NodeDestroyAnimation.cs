@@ -7,7 +7,7 @@ public class NodeDestroyAnimation : MonoBehaviour
 {
     Animator _animator;
     Animation _animation;
-    LegacyAnimationPlayer _animation2;
+    LegacyAnimationPlayer _animationPlayer;
     string[] soundEffectKeys = {
         "tileflip",
         "tileflip_lower",
@@ -19,12 +19,12 @@ public class NodeDestroyAnimation : MonoBehaviour
     {
         _animator = transform.Find("Animation").GetComponent<Animator>();
         _animation = transform.Find("Animation").GetComponent<Animation>();
-        _animation2 = GetComponent<LegacyAnimationPlayer>();
+        _animationPlayer = GetComponent<LegacyAnimationPlayer>();
 	}
 
     public void PlayAnimation()
     {
-       _animation2.PlayAnimation("TileFlip");
+       _animationPlayer.PlayAnimation("TileFlip");
        // The int overload of Random.Range excludes its upper bound, so every key can be picked.
        SoundEffectManager.playSoundEffect(soundEffectKeys[Random.Range(0,soundEffectKeys.Length)]);
     }
