@@ -111,27 +111,27 @@ public class PiecesOnLineCheck : MonoBehaviour
                 {
                     // Save number to be countet at the end (setting counter to 0 and fulfilling requierment numInARow > 2)
                     // include last tile if row isn't interrupted
-                    int i3;
-                    int numInARow2;
+                    int firstOffset;
+                    int endOffset;
                     // A run that reaches the last cell includes that cell, so the walk back starts
                     // at offset 0; otherwise the current cell broke the run and the walk starts at
                     // offset 1.
                     if (board[x, y] != null && board[x, y].tag == pieceTag && j == _numberOfNodesInline - 1)
                     {
-                        i3 = 0;
+                        firstOffset = 0;
                         numInARow++;
-                        numInARow2 = numInARow;
+                        endOffset = numInARow;
                     }
                     else
                     {
-                        i3 = 1;
-                        numInARow2 = numInARow + 1;
+                        firstOffset = 1;
+                        endOffset = numInARow + 1;
                     }
                     // Uses the count before the reset, so a run ending at the edge is counted with
                     // its last cell included.
                     if (numInARow > 2)
                     {
-                        for (int n = i3; n < numInARow2; n++)
+                        for (int n = firstOffset; n < endOffset; n++)
                         {
                             Transform p;
                             if (isHorizontal)
