@@ -114,7 +114,7 @@ public class PieceManager : MonoBehaviour {
 			new Vector3(-2f, 1f, 0f)
 		};
 		// Prefabs are looked up by tag, so they must carry these names.
-		string[] prefabIndex = new string[]{"BluePiece", "GreenPiece", "PinkPiece"};
+		string[] prefabTags = new string[]{"BluePiece", "GreenPiece", "PinkPiece"};
 		
 		// Get the nodes from the available location.
 		List<Vector3> spawnLocations = new List<Vector3>();
@@ -129,8 +129,8 @@ public class PieceManager : MonoBehaviour {
 			piecePrefabLookup.Add(t.tag);
 		}
 		
-		for (int i = 0; i < prefabIndex.Length; i++) {
-			prefabs.Add(piecePrefabs[piecePrefabLookup.IndexOf(prefabIndex[i])]);
+		for (int i = 0; i < prefabTags.Length; i++) {
+			prefabs.Add(piecePrefabs[piecePrefabLookup.IndexOf(prefabTags[i])]);
 		}
 		
 		// Spawn prefabs.
@@ -141,7 +141,7 @@ public class PieceManager : MonoBehaviour {
 			new Vector3(-2f, -4f, 0f),
 			new Vector3(-2f, 2f, 0f)
 		};
-		string[] prefabIndexIndicators = new string[]{"BluePiece", "GreenPiece", "PinkPiece"};
+		string[] prefabTagsIndicators = new string[]{"BluePiece", "GreenPiece", "PinkPiece"};
 		
 		// Get the nodes from the available location.
 		List<Vector3> spawnLocationsIndicators = new List<Vector3>();
@@ -157,12 +157,12 @@ public class PieceManager : MonoBehaviour {
 		}
 		
 		_indicatorPrefabIndexes.Clear();
-		for (int i = 0; i < prefabIndexIndicators.Length; i++) {
-			print(indicatorPrefabLookup.IndexOf(prefabIndexIndicators[i]));
-			prefabsIndicators.Add(indicatorPrefabs[indicatorPrefabLookup.IndexOf(prefabIndexIndicators[i])]);
+		for (int i = 0; i < prefabTagsIndicators.Length; i++) {
+			print(indicatorPrefabLookup.IndexOf(prefabTagsIndicators[i]));
+			prefabsIndicators.Add(indicatorPrefabs[indicatorPrefabLookup.IndexOf(prefabTagsIndicators[i])]);
 			// These indexes are later used on piecePrefabs, so indicatorPrefabs and piecePrefabs
 			// must list the colours in the same order.
-			_indicatorPrefabIndexes.Add(indicatorPrefabLookup.IndexOf(prefabIndexIndicators[i]));
+			_indicatorPrefabIndexes.Add(indicatorPrefabLookup.IndexOf(prefabTagsIndicators[i]));
 		}
 		
 		// Spawn prefabs.
@@ -387,18 +387,18 @@ public class PieceManager : MonoBehaviour {
 		spawnPrefabs(pieceLocations, pieces, pieceContainer);
 
 		// Load indicators
-		Vector3[] indicatorLocationIndexes = PersistentData.loadData<Vector3[]>("SessionIndicatorPositions");
+		Vector3[] indicatorPositions = PersistentData.loadData<Vector3[]>("SessionIndicatorPositions");
 		string[] tags = PersistentData.loadData<string[]>("SessionIndicatorTags");
 		
 		// Returning false here keeps the pieces just loaded. Start then adds random indicators and
 		// a spawn round on top of them.
-		if (indicatorLocationIndexes == null || indicatorLocationIndexes.Length == 0) {
+		if (indicatorPositions == null || indicatorPositions.Length == 0) {
 			return false;
 		}
 		
 		// Get the nodes from the index.
 		List<Vector3> locations = new List<Vector3>();
-		locations.AddRange(indicatorLocationIndexes);
+		locations.AddRange(indicatorPositions);
 		
 		// Get the prefabs to spawn from the indexes.
 		List<Transform> prefabs = new List<Transform>();
