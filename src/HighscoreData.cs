@@ -70,7 +70,7 @@ public class Leaderboard : MonoBehaviour {
                 {
 					// The int overload of Random.Range excludes its upper bound, so this yields 1
 					// or 2.
-					int scoreEntries = (int)UnityEngine.Random.Range(1, 3);
+					int scoreEntries = UnityEngine.Random.Range(1, 3);
 					for (int j = 0; j < scoreEntries; j++) 
                     {
 						float score = UnityEngine.Random.Range(0f, 10000f);
@@ -90,7 +90,7 @@ public class Leaderboard : MonoBehaviour {
 		string currentUserName = PersistentData.loadData<string>("CloudUserName");
         // Only one cloud user per device: when a name is stored, the call fails with code -1 and
         // nothing is sent.
-        if (currentUserName == null || currentUserName == string.Empty || currentUserName == null)
+        if (currentUserName == null || currentUserName == string.Empty)
         {
 			try 
             {
@@ -112,7 +112,7 @@ public class Leaderboard : MonoBehaviour {
 		string userName = PersistentData.loadData<String>("CloudUserName");
 		// Without a registered name, the score is not sent and the callback reports failure.
 		if (userName != null) {
-			instance.scoreBoardService.SaveUserScore(gameName, userName, (double)highScore, new SaveScoreCallback(callBack));
+			instance.scoreBoardService.SaveUserScore(gameName, userName, highScore, new SaveScoreCallback(callBack));
 		} else 
         {
 			callBack(false);

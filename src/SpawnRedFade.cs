@@ -12,6 +12,6 @@ public class SpawnRedFade : MonoBehaviour {
     void handleOnMoveDenied (Vector3 pos)
     {
         // Spawns the red fade where a move was denied.
-        GameObject go = Instantiate(RedFade, pos, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+        Instantiate(RedFade, pos, Quaternion.Euler(Vector3.zero));
     }
 }
